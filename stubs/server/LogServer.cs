@@ -55,8 +55,9 @@ namespace Server
                 else
                 {
                     string file = Path.Combine(folder, Uri.UnescapeDataString(path.TrimStart('/')));
-                    answer = File.Exists(file) ? File.ReadAllBytes(file) : new byte[0];
-                    context.Response.StatusCode = File.Exists(file) ? 200 : 404;
+                    bool found = File.Exists(file);
+                    answer = found ? File.ReadAllBytes(file) : new byte[0];
+                    context.Response.StatusCode = found ? 200 : 404;
                 }
                 context.Response.OutputStream.Write(answer, 0, answer.Length);
                 context.Response.Close();
