@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
@@ -44,9 +45,9 @@ namespace PrinterController
         private string[] printer_handles = null;
 
         private TcpListener listener;
-        Dictionary<string, PosPrinter> m_Printer = new Dictionary<string, PosPrinter>();
-        Dictionary<string, CashDrawer> m_Drawer = new Dictionary<string, CashDrawer>();
-        Dictionary<string, int> lastErrorCode = new Dictionary<string, int>();
+        ConcurrentDictionary<string, PosPrinter> m_Printer = new ConcurrentDictionary<string, PosPrinter>();
+        ConcurrentDictionary<string, CashDrawer> m_Drawer = new ConcurrentDictionary<string, CashDrawer>();
+        ConcurrentDictionary<string, int> lastErrorCode = new ConcurrentDictionary<string, int>();
         private bool isExit = false;
         PosExplorer posExplorer = new PosExplorer();
         Bitmap bitmap;
@@ -69,7 +70,7 @@ namespace PrinterController
         bool isOfflineController = true;
         bool isSingleInstance = true;
         //Auto concurrent
-        Dictionary<string, int> dictLocker = new Dictionary<string, int>();
+        ConcurrentDictionary<string, int> dictLocker = new ConcurrentDictionary<string, int>();
         int lockerCtr = 0;
 
         Thread t = null;
@@ -157,9 +158,9 @@ namespace PrinterController
             { @"FEATURE_AJAX_CONNECTIONEVENTS", 1 },
             { @"FEATURE_ENABLE_CLIPCHILDREN_OPTIMIZATION", 1 },
             { @"FEATURE_MANAGE_SCRIPT_CIRCULAR_REFS", 1 },
-            { @"FEATURE_DOMSTORAGE ", 1 },
-            { @"FEATURE_GPU_RENDERING ", 1 },
-            { @"FEATURE_IVIEWOBJECTDRAW_DMLT9_WITH_GDI  ", 0 },
+            { @"FEATURE_DOMSTORAGE", 1 },
+            { @"FEATURE_GPU_RENDERING", 1 },
+            { @"FEATURE_IVIEWOBJECTDRAW_DMLT9_WITH_GDI", 0 },
             { @"FEATURE_DISABLE_LEGACY_COMPRESSION", 1 },
             { @"FEATURE_LOCALMACHINE_LOCKDOWN", 0 },
             { @"FEATURE_BLOCK_LMZ_OBJECT", 0 },
@@ -175,7 +176,7 @@ namespace PrinterController
             { @"FEATURE_WEBOC_MOVESIZECHILD", 1 },
             { @"FEATURE_ADDON_MANAGEMENT", 0 },
             { @"FEATURE_WEBSOCKET", 1 },
-            { @"FEATURE_WINDOW_RESTRICTIONS ", 0 },
+            { @"FEATURE_WINDOW_RESTRICTIONS", 0 },
             { @"FEATURE_XMLHTTP", 1 },
             };
 
@@ -251,8 +252,8 @@ namespace PrinterController
 
                 if (!m_Printer.ContainsKey(strPrinterName))
                 {
-                    m_Printer.Add(strPrinterName, null);
-                    lastErrorCode.Add(strPrinterName, 0);
+                    m_Printer.TryAdd(strPrinterName, null);
+                    lastErrorCode.TryAdd(strPrinterName, 0);
 
                     initDevice(strPrinterName, DEVICE_PRINTER);
                 }
@@ -351,6 +352,7 @@ namespace PrinterController
 
             try
             {
+                string strMessage;
                 DeviceInfo posPrinterInfo = null;
                 if (deviceType == DEVICE_PRINTER)
                 {
@@ -555,7 +557,7 @@ namespace PrinterController
             {
                 if (!m_Printer.ContainsKey(strLogicalName))
                 {
-                    m_Printer.Add(strLogicalName, null);
+                    m_Printer.TryAdd(strLogicalName, null);
                 }
                 if (m_Printer[strLogicalName] == null || m_Printer[strLogicalName].State == ControlState.Closed || !m_Printer[strLogicalName].DeviceEnabled)
                 {
@@ -606,8 +608,8 @@ namespace PrinterController
             {
                 if (!m_Printer.ContainsKey(strLogicalName))
                 {
-                    m_Printer.Add(strLogicalName, null);
-                    lastErrorCode.Add(strLogicalName, 0);
+                    m_Printer.TryAdd(strLogicalName, null);
+                    lastErrorCode.TryAdd(strLogicalName, 0);
                 }
                 if (m_Printer[strLogicalName] == null || m_Printer[strLogicalName].State == ControlState.Closed || ctrRetry > 2)
                 {
@@ -623,17 +625,18 @@ namespace PrinterController
                 m_Printer[strLogicalName].RecLetterQuality = true;
                 if (m_Printer[strLogicalName].CapRecBitmap)
                 {
+                    Bitmap bitmap;
                     if (strPath.StartsWith("http"))
                     {
-                        WebClient myWebClient = new WebClient();
-                        Stream myStream = myWebClient.OpenRead(strPath);
-                        bitmap = new Bitmap(myStream);
+                        using (WebClient myWebClient = new WebClient())
+                            bitmap = new Bitmap(new MemoryStream(myWebClient.DownloadData(strPath)));
                     }
                     else
                     {
                         bitmap = new Bitmap(strPath);
                     }
-                    m_Printer[strLogicalName].PrintMemoryBitmap(PrinterStation.Receipt, bitmap, -11, -2);
+                    using (bitmap)
+                        m_Printer[strLogicalName].PrintMemoryBitmap(PrinterStation.Receipt, bitmap, -11, -2);
                     isCutSuccess = false;
                     if (chkAutoCut.Checked)
                         m_Printer[strLogicalName].PrintNormal(PrinterStation.Receipt, "\x001B|fP");
@@ -674,6 +677,7 @@ namespace PrinterController
                             Log("ERROR printImage-cut: " + invWexp.ErrorCode + "-" + invWexp.Message +"-"+strPath);
                             ErrLog("ERROR printImage-cut: " + invWexp.ErrorCode + "-" + invWexp.Message + "-" + strPath);
                             updateStatusToServer(strTaskUUID, ctrRetry + "_printImage-cut " + getErrorMsg(invWexp.ErrorCode.ToString(), invWexp.Message), STATUS_FAILED, ctrRetry);
+                            releaseDevice(strLogicalName, DEVICE_PRINTER);
                         }
                     }
                     else
@@ -714,7 +718,7 @@ namespace PrinterController
             {
                 if (!m_Printer.ContainsKey(strLogicalName))
                 {
-                    m_Printer.Add(strLogicalName, null);
+                    m_Printer.TryAdd(strLogicalName, null);
                 }
                 if (m_Printer[strLogicalName] == null || m_Printer[strLogicalName].State == ControlState.Closed)
                 {
@@ -982,7 +986,7 @@ namespace PrinterController
                     // Create a request using a URL that can receive a post. 
                     WebRequest request = WebRequest.Create(strUpdateLogUrl);
                     string postData = "uuid=" + strTaskUUID;
-                    postData += "&message=" + Regex.Replace(strMessage, "[^A-za-z0-9 -_]+", string.Empty);
+                    postData += "&message=" + Uri.EscapeDataString(Regex.Replace(strMessage, "[^A-za-z0-9 -_]+", string.Empty));
                     postData += "&status=" + strStatus;
                     // Create POST data and convert it to a byte array.
                     byte[] data = Encoding.ASCII.GetBytes(postData);
@@ -1001,16 +1005,16 @@ namespace PrinterController
                     }
 
                     // Get the response.
-                    HttpWebResponse response = (HttpWebResponse)(await request.GetResponseAsync());
-
+                    using (HttpWebResponse response = (HttpWebResponse)(await request.GetResponseAsync()))
                     // Open the stream using a StreamReader for easy access.
-                    StreamReader reader = new StreamReader(response.GetResponseStream());
+                    using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+                    {
+                        // Read the content.
+                        string responseString = reader.ReadToEnd();
 
-                    // Read the content.
-                    string responseString = reader.ReadToEnd();
-
-                    // Display the content.
-                    Log("Server response" + strUpdateRetry + ": " + responseString);
+                        // Display the content.
+                        Log("Server response" + strUpdateRetry + ": " + responseString);
+                    }
                 }
                 catch (Exception Wexp)
                 {
@@ -1195,7 +1199,7 @@ namespace PrinterController
                 Log("START openDrawer");
                 if (!m_Drawer.ContainsKey(strLogicalName))
                 {
-                    m_Drawer.Add(strLogicalName, null);
+                    m_Drawer.TryAdd(strLogicalName, null);
                 }
                 if (m_Drawer[strLogicalName] == null || m_Drawer[strLogicalName].State == ControlState.Closed)
                 {

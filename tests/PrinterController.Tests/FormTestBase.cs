@@ -46,7 +46,7 @@ public abstract class FormTestBase : IDisposable
 
     protected T Device<T>(string field)
     {
-        var devices = (Dictionary<string, T>)typeof(Form1).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        var devices = (IDictionary<string, T>)typeof(Form1).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         return devices["Epson"];
     }
 

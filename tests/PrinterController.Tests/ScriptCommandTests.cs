@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using PrinterController;
 using Server;
@@ -29,6 +30,29 @@ public class ScriptCommandTests : FormTestBase
         WaitFor(() => Statuses("r1").Length == 3);
         Assert.Equal(new[] { "2 Printer command received", "1 Success", "1 Success" }, Statuses("r1").Select(s => s[1] + " " + s[2]));
         Assert.Equal(2, File.ReadAllLines("Epson-printer.txt").Count(line => line.StartsWith("[bitmap")));
+    }
+
+    [Fact]
+    public void ReceiptsForManyPrintersAtOnceEachPrintOnceAndReportSuccess()
+    {
+        string[] names = Enumerable.Range(1, 250).Select(i => "Station" + i + "x").ToArray();
+        string devices = File.ReadAllText("pos_devices.txt");
+        File.AppendAllLines("pos_devices.txt", names.Select(name => "PosPrinter " + name));
+        try
+        {
+            foreach (string name in names)
+                Send("{\"name\":\"print_receipt\",\"uuid\":\"" + name + "\",\"url\":\"bill_test.jpg\",\"print_count\":\"1\",\"printer_name\":\"" + name + "\"}");
+            // waits without showing the log, which the program's threads update far faster than Mono draws it
+            Assert.True(SpinWait.SpinUntil(() => server.Updates.Count(s => s[1] == "1" && s[0].StartsWith("Station")) == names.Length, 90000));
+            Assert.All(names, name => Assert.Equal(new[] { "1", "2" }, Statuses(name).Select(s => s[1]).OrderBy(s => s)));
+            Assert.All(names, name => Assert.Equal(1, Directory.GetFiles(".", name + "-*.png").Length));
+        }
+        finally
+        {
+            File.WriteAllText("pos_devices.txt", devices);
+            foreach (string file in Directory.GetFiles(".", "Station*"))
+                File.Delete(file);
+        }
     }
 
     [Fact]
