@@ -28,7 +28,8 @@ public class ScriptCommandTests : FormTestBase
     {
         Send("{\"name\":\"print_receipt\",\"uuid\":\"r1\",\"url\":\"http://localhost:8090/bill_test.jpg\",\"print_count\":\"2\",\"printer_name\":\"Epson\"}");
         WaitFor(() => Statuses("r1").Length == 3);
-        Assert.Equal(new[] { "2 Printer command received", "1 Success", "1 Success" }, Statuses("r1").Select(s => s[1] + " " + s[2]));
+        // each status is posted on its own, so the server may receive them in any order
+        Assert.Equal(new[] { "1 Success", "1 Success", "2 Printer command received" }, Statuses("r1").Select(s => s[1] + " " + s[2]).OrderBy(s => s));
         Assert.Equal(2, File.ReadAllLines("Epson-printer.txt").Count(line => line.StartsWith("[bitmap")));
     }
 
@@ -43,7 +44,7 @@ public class ScriptCommandTests : FormTestBase
             foreach (string name in names)
                 Send("{\"name\":\"print_receipt\",\"uuid\":\"" + name + "\",\"url\":\"bill_test.jpg\",\"print_count\":\"1\",\"printer_name\":\"" + name + "\"}");
             // waits without showing the log, which the program's threads update far faster than Mono draws it
-            Assert.True(SpinWait.SpinUntil(() => server.Updates.Count(s => s[1] == "1" && s[0].StartsWith("Station")) == names.Length, 90000));
+            Assert.True(SpinWait.SpinUntil(() => server.Updates.Count(s => s[0].StartsWith("Station")) >= 2 * names.Length, 90000));
             Assert.All(names, name => Assert.Equal(new[] { "1", "2" }, Statuses(name).Select(s => s[1]).OrderBy(s => s)));
             Assert.All(names, name => Assert.Equal(1, Directory.GetFiles(".", name + "-*.png").Length));
         }
@@ -60,7 +61,7 @@ public class ScriptCommandTests : FormTestBase
     {
         Send("{\"name\":\"open_cashier\",\"uuid\":\"d1\",\"printer_name\":\"Epson\"}");
         WaitFor(() => Statuses("d1").Length == 2);
-        Assert.Equal(new[] { "2", "1" }, Statuses("d1").Select(s => s[1]));
+        Assert.Equal(new[] { "1", "2" }, Statuses("d1").Select(s => s[1]).OrderBy(s => s));
         Assert.Contains("drawer opened", File.ReadAllText("Epson-drawer.txt"));
     }
 
@@ -77,9 +78,8 @@ public class ScriptCommandTests : FormTestBase
     public void UnlistedPrinterIsRetriedUntilReprint()
     {
         Send("{\"name\":\"print_receipt\",\"uuid\":\"n1\",\"url\":\"http://localhost:8090/bill_test.jpg\",\"print_count\":\"1\",\"printer_name\":\"Nowhere\"}");
-        WaitFor(() => Statuses("n1").Any(s => s[1] == "3"));
-        Assert.Equal("3", Statuses("n1").Last()[1]);
-        Assert.Equal(5, Statuses("n1").Count(s => s[2].StartsWith("Retry ")));
+        WaitFor(() => Statuses("n1").Any(s => s[1] == "3") && Statuses("n1").Count(s => s[2].StartsWith("Retry ")) == 5);
+        Assert.Single(Statuses("n1"), s => s[1] == "3");
     }
 
     [Fact]
