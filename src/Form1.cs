@@ -138,7 +138,7 @@ namespace PrinterController
                 String.Concat(@"Software\Microsoft\Internet Explorer\Main\FeatureControl\", feature),
                 RegistryKeyPermissionCheck.ReadWriteSubTree))
             {
-                key.SetValue(appName, (UInt32)value, RegistryValueKind.DWord);
+                key.SetValue(appName, value, RegistryValueKind.DWord);
             }
         }
         // FeatureControl settings are per-process
@@ -242,7 +242,7 @@ namespace PrinterController
             string printer_handle_path = Application.StartupPath + "\\" + PRINTER_HANDLE_FILENAME;
             if (File.Exists(printer_handle_path))
             {
-                Log("Get Printer Handle: " + printer_handle_path.ToString());
+                Log("Get Printer Handle: " + printer_handle_path);
                 printer_handles = File.ReadAllLines(printer_handle_path);
                 isSingleInstance = false;
 
@@ -428,7 +428,6 @@ namespace PrinterController
 
         private bool IsAllError1005()
         {
-            bool result = true;
             for (int i = 0; i < lastErrorCode.Count; i++)
             {
                 if (lastErrorCode[lastErrorCode.Keys.ElementAt(i)] != 1005)
@@ -437,7 +436,7 @@ namespace PrinterController
                 }
 
             }
-            return result;
+            return true;
         }
 
         private void releaseDevice(string strLogicalName, byte deviceType)
@@ -603,7 +602,6 @@ namespace PrinterController
                 Log(Wexp.ToString());
             }
 
-            string strPath = imagePath;
             try
             {
                 if (!m_Printer.ContainsKey(strLogicalName))
@@ -626,14 +624,14 @@ namespace PrinterController
                 if (m_Printer[strLogicalName].CapRecBitmap)
                 {
                     Bitmap bitmap;
-                    if (strPath.StartsWith("http"))
+                    if (imagePath.StartsWith("http"))
                     {
                         using (WebClient myWebClient = new WebClient())
-                            bitmap = new Bitmap(new MemoryStream(myWebClient.DownloadData(strPath)));
+                            bitmap = new Bitmap(new MemoryStream(myWebClient.DownloadData(imagePath)));
                     }
                     else
                     {
-                        bitmap = new Bitmap(strPath);
+                        bitmap = new Bitmap(imagePath);
                     }
                     using (bitmap)
                         m_Printer[strLogicalName].PrintMemoryBitmap(PrinterStation.Receipt, bitmap, -11, -2);
@@ -674,16 +672,16 @@ namespace PrinterController
                         }
                         catch (PosControlException invWexp)
                         {
-                            Log("ERROR printImage-cut: " + invWexp.ErrorCode + "-" + invWexp.Message +"-"+strPath);
-                            ErrLog("ERROR printImage-cut: " + invWexp.ErrorCode + "-" + invWexp.Message + "-" + strPath);
+                            Log("ERROR printImage-cut: " + invWexp.ErrorCode + "-" + invWexp.Message +"-"+imagePath);
+                            ErrLog("ERROR printImage-cut: " + invWexp.ErrorCode + "-" + invWexp.Message + "-" + imagePath);
                             updateStatusToServer(strTaskUUID, ctrRetry + "_printImage-cut " + getErrorMsg(invWexp.ErrorCode.ToString(), invWexp.Message), STATUS_FAILED, ctrRetry);
                             releaseDevice(strLogicalName, DEVICE_PRINTER);
                         }
                     }
                     else
                     {
-                        Log("ERROR printImage: " + Wexp.ErrorCode + "-" + Wexp.Message + "-" + strPath);
-                        ErrLog("ERROR printImage: " + Wexp.ErrorCode + "-" + Wexp.Message + "-" + strPath);
+                        Log("ERROR printImage: " + Wexp.ErrorCode + "-" + Wexp.Message + "-" + imagePath);
+                        ErrLog("ERROR printImage: " + Wexp.ErrorCode + "-" + Wexp.Message + "-" + imagePath);
                         updateStatusToServer(strTaskUUID, ctrRetry + "_printImage-" + getErrorMsg(Wexp.ErrorCode.ToString(), Wexp.Message), STATUS_FAILED, ctrRetry);
                         releaseDevice(strLogicalName, DEVICE_PRINTER);
                         if (ctrRetry < MAX_RETRY)
@@ -693,14 +691,14 @@ namespace PrinterController
                 catch(Exception ex)
                 {
                     releaseDevice(strLogicalName, DEVICE_PRINTER);
-                    Log("ERROR printImage-ex_inside: " + ex.Message + "-" + strPath);
-                    ErrLog("ERROR printImage-ex_inside: " + ex.Message + "-" + strPath);
+                    Log("ERROR printImage-ex_inside: " + ex.Message + "-" + imagePath);
+                    ErrLog("ERROR printImage-ex_inside: " + ex.Message + "-" + imagePath);
                 }
             }
             catch (Exception Wexp)
             {
-                Log("ERROR printImage: " + Wexp.Message + "-" + strPath);
-                ErrLog("ERROR printImage: " + Wexp.Message + "-" + strPath);
+                Log("ERROR printImage: " + Wexp.Message + "-" + imagePath);
+                ErrLog("ERROR printImage: " + Wexp.Message + "-" + imagePath);
                 updateStatusToServer(strTaskUUID, ctrRetry + "_printImage-" + Wexp.Message, STATUS_FAILED, ctrRetry);
                 releaseDevice(strLogicalName, DEVICE_PRINTER);
                 if (ctrRetry < MAX_RETRY)
@@ -822,7 +820,7 @@ namespace PrinterController
         private string getErrorMsg(string ErrorCode, string ErrMessage = "")
         {
             if(ErrMessage.Length>100)
-                ErrMessage = ErrMessage.Substring(0, 100).ToString();
+                ErrMessage = ErrMessage.Substring(0, 100);
 
             return ErrorCode + "-" + ErrMessage;
         }
