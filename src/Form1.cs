@@ -353,12 +353,12 @@ namespace PrinterController
             try
             {
                 string strMessage;
-                DeviceInfo posPrinterInfo = null;
+                DeviceInfo deviceInfo = null;
                 if (deviceType == DEVICE_PRINTER)
                 {
                     m_Printer[strLogicalName] = null;
-                    posPrinterInfo = posExplorer.GetDevice(DeviceType.PosPrinter, strLogicalName);
-                    if (posPrinterInfo == null)
+                    deviceInfo = posExplorer.GetDevice(DeviceType.PosPrinter, strLogicalName);
+                    if (deviceInfo == null)
                     {
                         strMessage = "Logical Device Name: " + strLogicalName + " not found!";
                         Log("ERROR initDevice: " + strMessage);
@@ -367,15 +367,15 @@ namespace PrinterController
                         return false;
                     }
 
-                    m_Printer[strLogicalName] = (PosPrinter)posExplorer.CreateInstance(posPrinterInfo);
+                    m_Printer[strLogicalName] = (PosPrinter)posExplorer.CreateInstance(deviceInfo);
                     m_Printer[strLogicalName].Open();
                     m_Printer[strLogicalName].Claim(5000);
                     m_Printer[strLogicalName].DeviceEnabled = true;
                 }
                 else
                 {
-                    posPrinterInfo = posExplorer.GetDevice(DeviceType.CashDrawer, strLogicalName);
-                    if (posPrinterInfo == null)
+                    deviceInfo = posExplorer.GetDevice(DeviceType.CashDrawer, strLogicalName);
+                    if (deviceInfo == null)
                     {
                         strMessage = "Logical Device Name: " + strLogicalName + " not found!";
                         Log("ERROR initDevice: " + strMessage);
@@ -384,7 +384,7 @@ namespace PrinterController
                         return false;
                     }
 
-                    m_Drawer[strLogicalName] = (CashDrawer)posExplorer.CreateInstance(posPrinterInfo);
+                    m_Drawer[strLogicalName] = (CashDrawer)posExplorer.CreateInstance(deviceInfo);
                     m_Drawer[strLogicalName].Open();
                     m_Drawer[strLogicalName].Claim(5000);
                     m_Drawer[strLogicalName].DeviceEnabled = true;
