@@ -585,7 +585,7 @@ namespace PrinterController
                 {
                     if (ctrRetry <= 3)
                         Thread.Sleep(5000);
-                    else if (ctrRetry <= 5)
+                    else if (ctrRetry <= MAX_RETRY)
                         Thread.Sleep(10000);
 
                     Log("START print (retry " + ctrRetry + " to " + MAX_RETRY +"): " + imagePath);
@@ -1028,7 +1028,7 @@ namespace PrinterController
 
         private string GetPrinterNameGroup(string strPrinterName)
         {
-            //Part1: Separate By "c"
+            //Separate By "c"
             if (strPrinterName[strPrinterName.Length - 1].ToString().Equals("c"))
             {
                 strPrinterName = strPrinterName.Remove(strPrinterName.Length - 1);
